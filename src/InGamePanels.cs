@@ -1,0 +1,7 @@
+public enum InGamePanels
+{
+    LevelCompletePanel,
+    GameCompletePanel,
+    TimeoutPanel,
+    DoubleGamePlayLevelCompletePanel
+}

@@ -1,0 +1,5 @@
+public enum MachineType
+{
+    DoubleArm,
+    Lifter
+}

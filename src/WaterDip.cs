@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WaterDip : MonoBehaviour
+{
+    public GameObject distObject;
+}
