@@ -100,8 +100,7 @@ namespace UnityEngine
             T component = new T();
             component.gameObject = this;
             components.Add(component);
-            if (transform is not null)
-                Refresh();
+            (component as Behaviour)?.Refresh();
             return component;
         }
 
