@@ -7,10 +7,10 @@ public class ConveyerStop : MonoBehaviour
 
     public GameObject paintPanel;
     public GameObject steamMachine;
-    bool temp;
+    bool isReached;
     private void OnEnable()
     {
-        temp = false;
+        isReached = false;
     }
 
     private void OnTriggerStay(Collider other)
@@ -18,7 +18,7 @@ public class ConveyerStop : MonoBehaviour
         if (Level.levelNumber > 10)
             return;
 
-        if (!temp)
+        if (!isReached)
         {
             if (Vector3.Distance(transform.position, other.transform.position) < 0.2f)
             {
@@ -52,7 +52,7 @@ public class ConveyerStop : MonoBehaviour
                         GameManager.Instance.activatingParts.activateMachine();
                     }
                 }
-                temp = true;
+                isReached = true;
                 gameObject.SetActive(false);
             }
 
